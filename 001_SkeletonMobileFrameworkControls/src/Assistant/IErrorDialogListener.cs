@@ -1,0 +1,7 @@
+namespace Skeleton.Mobile.Framework.Controls.Assistant
+{
+    public interface IErrorDialogListener
+    {
+        void OnErrorDialogClosed();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Skeleton.Mobile.ValtaRix.Configuration
+{
+	public class ValtaRixConfiguration
+	{
+		public const bool IsUniversal = false;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Skeleton.Mobile.ValtaRix.JSAPI.Models
+{
+	internal class TokenData
+	{
+		public string Token { get; set; }
+	}
+}
