@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Skeleton.Mobile.Framework.Controls.Dialogs;
 using Skeleton.Mobile.Framework.Controls.Resources;
-using Skeleton.Mobile.Framework.Data.Dialogs;
 using Skeleton.Mobile.Framework.Data.Localization;
 using Skeleton.Mobile.Framework.Data.Manager;
 using Skeleton.Mobile.Framework.Data.Models.Exceptions;

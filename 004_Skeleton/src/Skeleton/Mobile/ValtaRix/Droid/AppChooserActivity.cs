@@ -1,12 +1,10 @@
 using Android.App;
 using Android.OS;
 using Skeleton.Mobile.ValtaRix;
-using Skeleton.Mobile.ValtaRix.Dtos.HttpResponse;
 using System.Collections.Generic;
 using Xamarin.Essentials;
 using Skeleton.Mobile.ValtaRix.Models;
 using Android.Widget;
-using Skeleton.Mobile.ValtaRix.Dtos;
 using Skeleton.Mobile.ValtaRix.Droid.Tools;
 using Skeleton.Mobile.ValtaRix.Managers;
 using System.Runtime;
@@ -14,7 +12,7 @@ using Android.Content;
 
 namespace Skeleton.Mobile.ValtaRix.Droid
 {
-    [Activity(Label = "AppChooserActivity")]
+    [Activity(Label = "AppChooserActivity", MainLauncher = true)]
     public class AppChooserActivity : Android.App.Activity
     {
         List<ApplicationModel> ApplicationsList;
@@ -25,14 +23,12 @@ namespace Skeleton.Mobile.ValtaRix.Droid
         {
             base.OnCreate(savedInstanceState);
 
-            CreateMainActivity();
-
             var appManager = new ApplicationManager();
              
             using (new ManagerAssistant(this, appManager, "", true, false, true, true))
             {
                 ApplicationsList = await appManager.GetApplicationList();
-                ApplicationModel currentApplication = Managers.ApplicationManager.GetCurrentApplication;
+                ApplicationModel currentApplication = ApplicationManager.GetCurrentApplication;
                 if (currentApplication != null)
                 {
                     CreateMainActivity();
@@ -67,7 +63,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid
             {
                 if (ApplicationsList[i].Id == ApplicationsList[AppSpinner.SelectedItemPosition].Id)
                 {
-                    Managers.ApplicationManager applicationManager = new Managers.ApplicationManager();
+                    ApplicationManager applicationManager = new ApplicationManager();
 
                     using (new ManagerAssistant(this, applicationManager, "", true, false, true, true))
                     {

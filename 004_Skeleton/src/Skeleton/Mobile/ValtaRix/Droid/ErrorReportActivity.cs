@@ -3,7 +3,6 @@ using Android.Net;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Skeleton.Mobile.Framework.Data.Configuration;
 using Skeleton.Mobile.Framework.Error.Droid.ErrorReport;
 using Skeleton.Mobile.ValtaRix;
 using Skeleton.Mobile.ValtaRix.Droid;

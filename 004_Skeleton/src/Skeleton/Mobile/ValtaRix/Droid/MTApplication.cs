@@ -3,7 +3,7 @@ using System.Reflection;
 using Android.App;
 using Android.Runtime;
 using Java.Lang;
-using Skeleton.Mobile.Framework.Controls.Droid.Applications;
+using Skeleton.Mobile.Framework.Device.Droid.Applications;
 
 namespace Skeleton.Mobile.ValtaRix.Droid
 {

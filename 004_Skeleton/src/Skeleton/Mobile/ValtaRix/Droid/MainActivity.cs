@@ -15,7 +15,7 @@ using Skeleton.Mobile.ValtaRix.JSAPI.Models;
 using Skeleton.Mobile.ValtaRix.JSAPI;
 using Skeleton.Mobile.ValtaRix.RESTAPI;
 using Skeleton.Mobile.Framework.Controls.Droid.Activities;
-using Skeleton.Mobile.Framework.Controls.Droid.Applications;
+using Skeleton.Mobile.Framework.Device.Droid.Applications;
 using Skeleton.Mobile.Framework.Error.Log;
 using Android.Net;
 using Skeleton.Mobile.Framework;
@@ -27,15 +27,16 @@ using Skeleton.Mobile.Framework.Tools;
 using Skeleton.Mobile.ValtaRix.Tools;
 using Skeleton.Mobile.Framework.Tools.Droid.Extensions;
 using Android.Runtime;
-using Skeleton.Mobile.Framework.Device.Droid.Permissions;
+using Skeleton.Mobile.ValtaRix.Droid.Managers;
 using AndroidX.Core.Content;
 using AndroidX.Core.App;
 using Skeleton.Mobile.ValtaRix.Managers;
-using Skeleton.Mobile.ValtaRix.Dtos;
 using System.Threading.Tasks;
 
 namespace Skeleton.Mobile.ValtaRix.Droid
 {
+    [Activity(Label = "MainActivity", LaunchMode = LaunchMode.SingleTask)]
+    [IntentFilter(new[] { Intent.ActionView }, Categories = new[] { Intent.CategoryDefault, Intent.CategoryBrowsable }, DataScheme = "com.valtarix.universal")]
     public class MainActivity : SupportTrackedActivity
     {
         private IValueCallback uploadMessage;
@@ -92,7 +93,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid
                 var url = Intent.GetStringExtra("url");
                 ErrorLog.Instance.StartAddRecord(Skeleton.Mobile.Framework.Error.Log.ErrorTypes.Info, $"App started from notification - url:{url}");
                 var processedUrl = UrlTools.ProcessUrl(url);
-                NotificationClicked(url);
+                NotificationClicked(processedUrl);
             }
             else if (savedInstanceState != null)
             {

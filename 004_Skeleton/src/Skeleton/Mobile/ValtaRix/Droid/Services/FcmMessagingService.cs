@@ -54,7 +54,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
         #region Private/own methods
         private bool CanShowNotification(PPNotificationData data)
         {
-            return false;
+            return CheckSelfPermission(Android.Manifest.Permission.PostNotifications) == Permission.Granted;
         }
 
         //Volano predtim, nez proběhne kontrola CanShowNotification
@@ -169,6 +169,16 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
 
         private void ShowNotification(PPNotificationData notification, Intent intent)
         {
+            var pendingIntent = PendingIntent.GetActivity(this, 0, AddDataToIntent(intent, notification), PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+            var builder = new Notification.Builder(this, "0")
+                .SetSmallIcon(DefaultNotificationSmallIconResource)
+                .SetLargeIcon(Android.Graphics.BitmapFactory.DecodeResource(Resources, DefaultNotificationLargeIconResource))
+                .SetContentTitle(ApplicationInfo.LoadLabel(PackageManager))
+                .SetContentText(notification.Url)
+                .SetAutoCancel(true)
+                .SetContentIntent(pendingIntent);
+            var notificationManager = (NotificationManager)GetSystemService(NotificationService);
+            notificationManager.Notify(GetTag(notification), 0, builder.Build());
         }
 
         /// <summary>

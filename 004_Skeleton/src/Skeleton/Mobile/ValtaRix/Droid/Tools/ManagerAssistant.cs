@@ -4,12 +4,10 @@ using Skeleton.Mobile.Framework.Controls;
 using Skeleton.Mobile.Framework.Controls.Assistant;
 using Skeleton.Mobile.Framework.Data.Manager;
 using Skeleton.Mobile.ValtaRix;
-using Skeleton.Mobile.ValtaRix.Controls.Assistants;
 using Skeleton.Mobile.ValtaRix.Droid;
 using Skeleton.Mobile.ValtaRix.Droid.Tools;
 using Skeleton.Mobile.Framework.Controls.Droid;
 using Skeleton.Mobile.Framework.Data.Models.Exceptions;
-using Skeleton.Mobile.Framework.Data.Services;
 
 namespace Skeleton.Mobile.ValtaRix.Droid.Tools
 {

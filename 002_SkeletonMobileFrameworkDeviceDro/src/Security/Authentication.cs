@@ -1,0 +1,9 @@
+using System;
+using Skeleton.Mobile.Framework.Device.Security;
+
+namespace Skeleton.Mobile.Framework.Device.Droid.Security
+{
+    public class Authentication : AbsAuthentication
+    {
+    }
+}

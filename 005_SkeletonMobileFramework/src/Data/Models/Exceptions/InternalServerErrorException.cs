@@ -1,0 +1,11 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Data.Models.Exceptions
+{
+    public class InternalServerErrorException : Exception
+    {
+        public InternalServerErrorException(string message = null) : base(message)
+        {
+        }
+    }
+}

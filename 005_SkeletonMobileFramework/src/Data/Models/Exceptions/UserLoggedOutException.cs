@@ -1,0 +1,11 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Data.Models.Exceptions
+{
+    public class UserLoggedOutException : Exception
+    {
+        public UserLoggedOutException(string message = null) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Data
+{
+    public abstract class AbsSQLiteManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Exceptions
+{
+    public abstract class CoreExceptionsHandler
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Files
+{
+    public abstract class AbsInAppFileManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Network
+{
+    public abstract class AbsNetworkManager
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Notifications
+{
+    public abstract class AbsNotificationsManager
+    {
+    }
+}

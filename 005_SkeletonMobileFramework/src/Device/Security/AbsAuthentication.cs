@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Security
+{
+    public abstract class AbsAuthentication
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Tools
+{
+    public abstract class AbsDebugLog
+    {
+        public abstract void AddMessage(string message);
+    }
+}

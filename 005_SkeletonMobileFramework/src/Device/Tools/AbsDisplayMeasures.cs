@@ -1,0 +1,8 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Tools
+{
+    public abstract class AbsDisplayMeasures
+    {
+    }
+}

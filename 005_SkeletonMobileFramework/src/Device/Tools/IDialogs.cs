@@ -1,0 +1,34 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Skeleton.Mobile.Framework.Device.Tools
+{
+    public interface IDialogs
+    {
+        void ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, EventHandler positiveButton, EventHandler negativeButton, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        void ShowDialog(string title, string message, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        void ShowSendErrorDialog(EventHandler sendButton, EventHandler dontSendButton, string errorDesription);
+
+        void ShowErrorDialog(EventHandler okButton, string title, string message, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        void ShowDialog(string title, string message, EventHandler okButtonClick, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        Task<EntryDialogResult> DisplayDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, bool outsideCancel = true, KeyboardType keyboard = KeyboardType.Default, System.Nullable<System.Drawing.Color> buttonTextColor = null);
+
+        Task<EntryDialogResult> DisplayOutsideClickNotCancelableDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, System.Nullable<System.Drawing.Color> buttonTextColor = null);
+
+        Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, string cancelButtonText, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false);
+
+        void SetDialogButtonsTextColor(System.Drawing.Color color);
+
+        void ShowToast(string text, Length len = Length.Long);
+
+        Task<T> ShowActionSheet<T>(string title, string cancel, T[] actions) where T : class;
+
+        void ShareText(string textToShare);
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Tools
+{
+    public enum KeyboardType
+    {
+        Default,
+        Numeric
+    }
+}

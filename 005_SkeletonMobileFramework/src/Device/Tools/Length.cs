@@ -1,0 +1,10 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Device.Tools
+{
+    public enum Length
+    {
+        Short,
+        Long
+    }
+}

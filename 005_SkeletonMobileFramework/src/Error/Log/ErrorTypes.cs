@@ -1,0 +1,12 @@
+using System;
+
+namespace Skeleton.Mobile.Framework.Error.Log
+{
+    public enum ErrorTypes
+    {
+        Android,
+        Debug,
+        Info,
+        Error
+    }
+}

@@ -1,0 +1,63 @@
+// Stand-in for Java.Lang, Java.Net and Java.Interop of Xamarin.Android: the plain Java types the app passes around.
+using System;
+
+namespace Java.Lang
+{
+    public class Object : IDisposable
+    {
+        internal Object[] Items;
+
+        public void Dispose()
+        {
+        }
+
+        public static implicit operator Object(Object[] items) => items == null ? null : new Object { Items = items };
+
+        public override string ToString() => Items == null ? base.ToString() : string.Join(" ", (object[])Items);
+    }
+
+    public sealed class String : Object
+    {
+        private readonly string value;
+
+        public String(string value) => this.value = value;
+
+        public override string ToString() => value;
+    }
+
+    public sealed class Boolean : Object
+    {
+        private readonly bool value;
+
+        public Boolean(bool value) => this.value = value;
+
+        public bool BooleanValue() => value;
+    }
+
+    public sealed class Runtime
+    {
+        public static Runtime GetRuntime() => new Runtime();
+
+        public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
+
+        public long TotalMemory() => GC.GetTotalMemory(false);
+    }
+}
+
+namespace Java.Net
+{
+    internal static class Namespace
+    {
+    }
+}
+
+namespace Java.Interop
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    public sealed class ExportAttribute : Attribute
+    {
+        public ExportAttribute(string name) => Name = name;
+
+        public string Name { get; }
+    }
+}
