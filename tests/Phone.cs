@@ -12,9 +12,41 @@ namespace Tests
     /// <summary>Runs the app on the Android stand-in as the start does, with the registration server beside it, and returns the printed lines.</summary>
     public static class Phone
     {
-        private static readonly IDisposable Server = RegistrationServer.Start("http://localhost:5080");
+        private const string ServerUrl = "http://localhost:5080";
+        private static IDisposable server = RegistrationServer.Start(ServerUrl);
 
         public static string[] Run(string events, int sdk = 33) => Capture(() => Host.Run(typeof(MainActivity).Assembly, new StringReader(events)), sdk);
+
+        /// <summary>Starts the app, runs the steps (host events or code on the main thread), then ends the process.</summary>
+        public static string[] Session(params object[] steps) => Capture(() =>
+        {
+            Host.Start(typeof(MainActivity).Assembly);
+            foreach (var step in steps)
+            {
+                if (step is Action action)
+                {
+                    Host.RunOnMain(action);
+                }
+                else
+                {
+                    Host.Send((string)step);
+                }
+            }
+            Host.Stop();
+        });
+
+        public static string[] RunWithoutServer(string events)
+        {
+            server.Dispose();
+            try
+            {
+                return Run(events);
+            }
+            finally
+            {
+                server = RegistrationServer.Start(ServerUrl);
+            }
+        }
 
         public static string[] Capture(Action action, int sdk = 33)
         {

@@ -16,8 +16,12 @@ namespace StandIn
             builder.Logging.ClearProviders();
             var app = builder.Build();
             var tokens = new Dictionary<string, HashSet<string>>();
-            app.MapPost("/mobile/device/{method:regex(^(un)?register$)}", (string method, Registration body) =>
+            app.MapPost("/mobile/device/{method}", (string method, Registration body) =>
             {
+                if (method != "register" && method != "unregister")
+                {
+                    return Results.NotFound();
+                }
                 if (string.IsNullOrEmpty(body?.Jwt) || string.IsNullOrEmpty(body.Token))
                 {
                     Console.WriteLine($"[server] {method}: 400, jwt and token are required");

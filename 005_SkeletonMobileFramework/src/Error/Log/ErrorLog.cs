@@ -27,7 +27,7 @@ namespace Skeleton.Mobile.Framework.Error.Log
             {
                 line += " | " + description;
             }
-            Console.WriteLine("[log] " + line);
+            Console.WriteLine("[log] " + line.Split(Environment.NewLine)[0]);
 
             await FileLock.WaitAsync();
             try
