@@ -211,6 +211,7 @@ namespace Android.App
 
         internal void Cancel()
         {
+            Host.Print("[dialog] cancelled: " + Title);
             CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }

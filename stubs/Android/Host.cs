@@ -99,7 +99,8 @@ namespace StandIn
         /// <summary>Ends the process: the activities left are destroyed and the looper quits.</summary>
         public static void Stop()
         {
-            RunOnMain(() => stack.AsEnumerable().Reverse().ToList().ForEach(Destroy));
+            Post(() => stack.AsEnumerable().Reverse().ToList().ForEach(Destroy));
+            WaitIdle(false);
             Looper.MainLooper.Quit();
         }
 
@@ -212,7 +213,7 @@ namespace StandIn
             WaitIdle();
         }
 
-        internal static void Print(string line) => Console.WriteLine(line);
+        internal static void Print(string line) => Console.WriteLine(line.Replace("\r", "").Replace("\n", "\\n"));
 
         internal static bool IsGranted(string permission) => SdkInt < 23 || Granted.Contains(permission) || (permission == Android.Manifest.Permission.PostNotifications && SdkInt < 33);
 
@@ -233,7 +234,7 @@ namespace StandIn
             return root;
         }
 
-        internal static IEnumerable<string> Texts(View view) => view?.All().OfType<TextView>().Select(t => t is EditText ? $"[{t.Text}_]" : t.Text) ?? Enumerable.Empty<string>();
+        internal static IEnumerable<string> Texts(View view) => view?.All().OfType<TextView>().Select(t => t is EditText e ? $"[{e.Text}_ {e.InputType}]" : t.Text) ?? Enumerable.Empty<string>();
 
         internal static void StartActivity(Context from, Intent intent, int requestCode)
         {
@@ -304,14 +305,15 @@ namespace StandIn
 
         private static void Post(Action action) => Looper.MainLooper.Post(action);
 
-        private static void WaitIdle()
+        // idle: nothing queued and no async void method of the app running, unless it may wait for the user
+        private static void WaitIdle(bool operations = true)
         {
             var looper = Looper.MainLooper;
-            var deadline = DateTime.UtcNow.AddSeconds(20);
+            var deadline = DateTime.UtcNow.AddSeconds(3);
             for (var calm = 0; DateTime.UtcNow < deadline;)
             {
                 Thread.Sleep(10);
-                var pending = Volatile.Read(ref looper.Operations) > 0;
+                var pending = operations && Volatile.Read(ref looper.Operations) > 0;
                 var waitsForUser = Dialogs.Count > 0 || permissionRequests.Count > 0 || chooser != null;
                 calm = looper.Idle && (!pending || waitsForUser) ? calm + 1 : 0;
                 if (calm >= (pending ? 50 : 3))

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
 
@@ -10,13 +9,13 @@ namespace Skeleton.Mobile.Framework.Error.Log
     {
         private const string FileName = "errorlog.txt";
 
-        private static readonly SemaphoreSlim FileLock = new SemaphoreSlim(1, 1);
+        private static readonly object FileLock = new object();
 
         public static ErrorLog Instance { get; } = new ErrorLog();
 
         private static string LogPath => Path.Combine(FileSystem.AppDataDirectory, FileName);
 
-        public async Task AddRecord(ErrorTypes type, string message, string source = null, string description = null, bool isCritical = false)
+        public Task AddRecord(ErrorTypes type, string message, string source = null, string description = null, bool isCritical = false)
         {
             string line = $"{type}{(isCritical ? " !" : "")} {message}";
             if (!string.IsNullOrEmpty(source))
@@ -29,17 +28,12 @@ namespace Skeleton.Mobile.Framework.Error.Log
             }
             Console.WriteLine("[log] " + line.Split(Environment.NewLine)[0]);
 
-            await FileLock.WaitAsync();
-            try
+            lock (FileLock)
             {
-                string path = LogPath;
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                await File.AppendAllTextAsync(path, $"{DateTime.Now:O} {line}{Environment.NewLine}");
+                Directory.CreateDirectory(FileSystem.AppDataDirectory);
+                File.AppendAllText(LogPath, $"{DateTime.Now:O} {line}{Environment.NewLine}");
             }
-            finally
-            {
-                FileLock.Release();
-            }
+            return Task.CompletedTask;
         }
 
         public Task AddRecord(ErrorTypes type, string message, bool isCritical)
@@ -82,17 +76,11 @@ namespace Skeleton.Mobile.Framework.Error.Log
             _ = this.AddExceptionRecord(isCritical, ex);
         }
 
-        public async Task<string> GetLog()
+        public Task<string> GetLog()
         {
-            await FileLock.WaitAsync();
-            try
+            lock (FileLock)
             {
-                string path = LogPath;
-                return File.Exists(path) ? await File.ReadAllTextAsync(path) : string.Empty;
-            }
-            finally
-            {
-                FileLock.Release();
+                return Task.FromResult(File.Exists(LogPath) ? File.ReadAllText(LogPath) : string.Empty);
             }
         }
     }
