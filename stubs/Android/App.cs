@@ -76,9 +76,6 @@ namespace Android.App
 
     public class Activity : Context
     {
-        internal Bundle Saved;
-        internal Activity Caller;
-        internal int RequestCode = -1;
         internal int State;
         internal View Content;
 

@@ -255,7 +255,7 @@ namespace StandIn
             {
                 throw new ActivityNotFoundException($"Unable to find explicit activity class {type.FullName}; have you declared this activity in your AndroidManifest.xml?");
             }
-            Post(() => Launch(type, attribute, intent, from as Activity, requestCode));
+            Post(() => Launch(type, attribute, intent));
         }
 
         internal static void Finish(Activity activity)
@@ -358,7 +358,7 @@ namespace StandIn
             return view;
         }
 
-        private static void Launch(Type type, ActivityAttribute attribute, Intent intent, Activity caller, int requestCode)
+        private static void Launch(Type type, ActivityAttribute attribute, Intent intent)
         {
             var existing = stack.FirstOrDefault(a => a.GetType() == type);
             if (attribute.LaunchMode == LaunchMode.SingleTask && existing != null)
@@ -372,8 +372,6 @@ namespace StandIn
             var top = Top;
             var activity = (Activity)Activator.CreateInstance(type, true);
             activity.Intent = intent;
-            activity.Caller = caller;
-            activity.RequestCode = requestCode;
             if (top != null)
             {
                 Pause(top);

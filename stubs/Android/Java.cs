@@ -5,15 +5,15 @@ namespace Java.Lang
 {
     public class Object : IDisposable
     {
-        internal Object[] Items;
+        internal Object[] Elements;
 
         public void Dispose()
         {
         }
 
-        public static implicit operator Object(Object[] items) => items == null ? null : new Object { Items = items };
+        public static implicit operator Object(Object[] items) => items == null ? null : new Object { Elements = items };
 
-        public override string ToString() => Items == null ? base.ToString() : string.Join(" ", (object[])Items);
+        public override string ToString() => Elements == null ? base.ToString() : string.Join(" ", (object[])Elements);
     }
 
     public sealed class String : Object

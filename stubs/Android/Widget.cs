@@ -152,8 +152,6 @@ namespace Android.Widget
 
     public class ArrayAdapter : Java.Lang.Object
     {
-        internal object[] Items;
-
         public void SetDropDownViewResource(int resource)
         {
         }
@@ -161,7 +159,9 @@ namespace Android.Widget
 
     public class ArrayAdapter<T> : ArrayAdapter
     {
-        public ArrayAdapter(Context context, int textViewResourceId, T[] objects) => Items = objects.Cast<object>().ToArray();
+        public ArrayAdapter(Context context, int textViewResourceId, T[] objects)
+        {
+        }
     }
 
     public class Spinner : View

@@ -1,4 +1,3 @@
-using System;
 using Skeleton.Mobile.Framework.Device.Security;
 
 namespace Skeleton.Mobile.Framework.Device.Droid.Security

@@ -9,7 +9,6 @@ namespace Skeleton.Mobile.Framework.Data.Manager
 {
     public abstract class AbsManager : IManager
     {
-#pragma warning disable 67
         public event Action<Exception> AuthenticationError;
 
         public event Action<Exception> DatabaseError;
@@ -17,7 +16,6 @@ namespace Skeleton.Mobile.Framework.Data.Manager
         public event EventHandler NetworkNotAvailable;
 
         public event EventHandler<Exception> ValidationFailed;
-#pragma warning restore 67
 
         public event Action<Exception> NetworkError;
 

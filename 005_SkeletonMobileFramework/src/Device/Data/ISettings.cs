@@ -1,5 +1,3 @@
-using System;
-
 namespace Skeleton.Mobile.Framework.Device.Data
 {
     public interface ISettings

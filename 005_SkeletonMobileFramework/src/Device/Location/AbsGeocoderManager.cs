@@ -1,5 +1,3 @@
-using System;
-
 namespace Skeleton.Mobile.Framework.Device.Location
 {
     public abstract class AbsGeocoderManager

@@ -1,5 +1,3 @@
-using System;
-
 namespace Skeleton.Mobile.Framework.Device.Network
 {
     public abstract class AbsNetworkManager

@@ -1,5 +1,3 @@
-using System;
-
 namespace Skeleton.Mobile.Framework.Device.Tools
 {
     public class EntryDialogResult

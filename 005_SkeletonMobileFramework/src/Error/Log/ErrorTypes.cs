@@ -1,5 +1,3 @@
-using System;
-
 namespace Skeleton.Mobile.Framework.Error.Log
 {
     public enum ErrorTypes

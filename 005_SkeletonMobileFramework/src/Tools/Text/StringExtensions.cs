@@ -1,4 +1,3 @@
-using System;
 using System.Net;
 using System.Text.RegularExpressions;
 
@@ -8,10 +7,6 @@ namespace Skeleton.Mobile.Framework.Tools.Text
     {
         public static string StripHtml(this string html)
         {
-            if (string.IsNullOrEmpty(html))
-            {
-                return html;
-            }
 
             return WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", string.Empty));
         }
