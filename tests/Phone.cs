@@ -13,7 +13,9 @@ namespace Tests
     public static class Phone
     {
         private const string ServerUrl = "http://localhost:5080";
-        private static IDisposable server = RegistrationServer.Start(ServerUrl);
+        private static IDisposable server;
+
+        static Phone() => server = RegistrationServer.Start(ServerUrl);
 
         public static string[] Run(string events, int sdk = 33) => Capture(() => Host.Run(typeof(MainActivity).Assembly, new StringReader(events)), sdk);
 

@@ -309,7 +309,7 @@ namespace StandIn
         private static void WaitIdle(bool operations = true)
         {
             var looper = Looper.MainLooper;
-            var deadline = DateTime.UtcNow.AddSeconds(3);
+            var deadline = DateTime.UtcNow.AddSeconds(5);
             for (var calm = 0; DateTime.UtcNow < deadline;)
             {
                 Thread.Sleep(10);
