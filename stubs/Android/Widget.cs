@@ -36,7 +36,7 @@ namespace Android.Views
             {
                 if (State != value)
                 {
-                    Host.Print($"[view] {Name} {value.ToString().ToLowerInvariant()} " + string.Join(" | ", Host.Texts(this)));
+                    Host.Print($"[view] {Name} {value.ToString().ToLowerInvariant()} {string.Join(" | ", Host.Texts(this))}".TrimEnd());
                 }
                 State = value;
             }
