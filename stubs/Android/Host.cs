@@ -43,7 +43,8 @@ namespace StandIn
         internal static ConcurrentDictionary<string, ISharedPreferences> Preferences;
         internal static List<AlertDialog> Dialogs;
         internal static List<string> Channels;
-        internal static List<(string Tag, int Id, Notification Notification)> Tray;
+        internal static Dictionary<int, (string Tag, int Id, Notification Notification)> Tray;
+        private static int numbered;
         internal static HashSet<string> Granted;
 
         /// <summary>The resumed activity, if any.</summary>
@@ -71,7 +72,8 @@ namespace StandIn
             Preferences = new ConcurrentDictionary<string, ISharedPreferences>();
             Dialogs = new List<AlertDialog>();
             Channels = new List<string>();
-            Tray = new List<(string, int, Notification)>();
+            Tray = new Dictionary<int, (string, int, Notification)>();
+            numbered = 0;
             Granted = new HashSet<string>();
             stack = new List<Activity>();
             permissionRequests = new Queue<(Activity, string[], int)>();
@@ -201,7 +203,7 @@ namespace StandIn
                     Post(() => web?.DownloadListener?.OnDownloadStart(words[0], web.Settings.UserAgentString, string.Join(" ", words.Skip(2)), words[1], 0));
                     break;
                 case "upload":
-                    Post(() => web?.ChromeClient?.OnShowFileChooser(web, new FilesCallback(), new ChooserParams(words[0], words.Contains("multiple"))));
+                    Post(() => web?.ChromeClient?.OnShowFileChooser(web, new FilesCallback(), new ChooserParams(words.FirstOrDefault(w => w != "multiple") ?? "", words.Contains("multiple"))));
                     break;
                 case "choose":
                     Post(() => AnswerChooser(words));
@@ -298,9 +300,10 @@ namespace StandIn
                 Print($"[notification] dropped: no channel {notification.ChannelId}");
                 return;
             }
-            Tray.RemoveAll(n => n.Tag == tag && n.Id == id);
-            Tray.Add((tag, id, notification));
-            Print($"[notification] #{Tray.Count} on channel {notification.ChannelId}: {notification.Title} - {notification.Text} (tag {tag}, icons {resourceIds[notification.SmallIcon].Name}/{resourceIds[notification.LargeIcon.ResourceId].Name}{(notification.AutoCancel ? ", auto-cancel" : "")})");
+            // numbered as printed; one that replaces another of the same tag and id keeps its number
+            var number = Tray.FirstOrDefault(n => n.Value.Tag == tag && n.Value.Id == id).Key;
+            Tray[number = number > 0 ? number : ++numbered] = (tag, id, notification);
+            Print($"[notification] #{number} on channel {notification.ChannelId}: {notification.Title} - {notification.Text} (tag {tag}, icons {resourceIds[notification.SmallIcon].Name}/{resourceIds[notification.LargeIcon.ResourceId].Name}{(notification.AutoCancel ? ", auto-cancel" : "")})");
         }
 
         private static void Post(Action action) => Looper.MainLooper.Post(action);
@@ -503,10 +506,15 @@ namespace StandIn
 
         private static void TapNotification(int number)
         {
-            var notification = Tray[number - 1].Notification;
+            if (!Tray.TryGetValue(number, out var shown))
+            {
+                Print($"[host] no notification #{number} in the tray");
+                return;
+            }
+            var notification = shown.Notification;
             if (notification.AutoCancel)
             {
-                Tray.RemoveAt(number - 1);
+                Tray.Remove(number);
             }
             Print($"[notification] #{number} tapped");
             StartActivity(Application, notification.ContentIntent.Intent, -1);

@@ -143,9 +143,13 @@ namespace Android.Webkit
                 Host.Print("[webview] run " + url);
                 return;
             }
-            history.RemoveRange(index + 1, history.Count - index - 1);
-            history.Add(url);
-            index++;
+            // loading the URL it already shows is a reload: no new history entry
+            if (index < 0 || history[index] != url)
+            {
+                history.RemoveRange(index + 1, history.Count - index - 1);
+                history.Add(url);
+                index++;
+            }
             Show("load", url);
         }
 
