@@ -302,7 +302,11 @@ namespace StandIn
             }
             // numbered as printed; one that replaces another of the same tag and id keeps its number
             var number = Tray.FirstOrDefault(n => n.Value.Tag == tag && n.Value.Id == id).Key;
-            Tray[number = number > 0 ? number : ++numbered] = (tag, id, notification);
+            if (number == 0)
+            {
+                number = ++numbered;
+            }
+            Tray[number] = (tag, id, notification);
             Print($"[notification] #{number} on channel {notification.ChannelId}: {notification.Title} - {notification.Text} (tag {tag}, icons {resourceIds[notification.SmallIcon].Name}/{resourceIds[notification.LargeIcon.ResourceId].Name}{(notification.AutoCancel ? ", auto-cancel" : "")})");
         }
 
