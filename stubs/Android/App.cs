@@ -154,6 +154,7 @@ namespace Android.App
 
     public class AlertDialog : Java.Lang.Object
     {
+        internal Context Context;
         internal string Title;
         internal string Message;
         internal View View;
@@ -170,6 +171,11 @@ namespace Android.App
 
         public void Show()
         {
+            // a dialog needs the window of a living activity
+            if (!(Context is Activity activity) || activity.State < 0)
+            {
+                throw new Android.Views.WindowManagerBadTokenException("Unable to add window -- token null is not valid; is your activity running?");
+            }
             IsShowing = true;
             Host.Dialogs.Add(this);
             var parts = new List<string> { Title, Message };
@@ -206,7 +212,7 @@ namespace Android.App
             Dismiss();
         }
 
-        internal void Cancel()
+        public void Cancel()
         {
             Host.Print("[dialog] cancelled: " + Title);
             CancelEvent?.Invoke(this, EventArgs.Empty);
@@ -225,7 +231,7 @@ namespace Android.App
             private readonly AlertDialog dialog = new AlertDialog();
             private readonly Context context;
 
-            public Builder(Context context) => this.context = context;
+            public Builder(Context context) => this.context = dialog.Context = context;
 
             public Builder SetTitle(string title)
             {
@@ -396,7 +402,14 @@ namespace Android.App
             internal string MimeType;
             internal DownloadVisibility Visibility;
 
-            public Request(Android.Net.Uri uri) => Uri = uri;
+            public Request(Android.Net.Uri uri)
+            {
+                if (uri.Scheme != "http" && uri.Scheme != "https")
+                {
+                    throw new Java.Lang.IllegalArgumentException("Can only download HTTP/HTTPS URIs: " + uri);
+                }
+                Uri = uri;
+            }
 
             public Request SetNotificationVisibility(DownloadVisibility visibility)
             {

@@ -24,7 +24,14 @@ namespace Android.Content
 
         public ApplicationInfo ApplicationInfo { get; } = new ApplicationInfo();
 
-        public virtual void StartActivity(Intent intent) => Host.StartActivity(this, intent, -1);
+        public virtual void StartActivity(Intent intent)
+        {
+            if (!(this is Activity) && !intent.Flags.HasFlag(ActivityFlags.NewTask))
+            {
+                throw new Android.Util.AndroidRuntimeException("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag.");
+            }
+            Host.StartActivity(this, intent, -1);
+        }
 
         public Java.Lang.Object GetSystemService(string name)
         {

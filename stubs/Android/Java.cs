@@ -40,7 +40,16 @@ namespace Java.Lang
 
         public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
 
-        public long TotalMemory() => GC.GetTotalMemory(false);
+        public long TotalMemory() => GC.GetGCMemoryInfo().HeapSizeBytes;
+
+        public long FreeMemory() => GC.GetGCMemoryInfo().FragmentedBytes;
+    }
+
+    public sealed class IllegalArgumentException : Exception
+    {
+        public IllegalArgumentException(string message) : base(message)
+        {
+        }
     }
 }
 

@@ -90,6 +90,13 @@ namespace Android.Provider
 
 namespace Android.Util
 {
+    public sealed class AndroidRuntimeException : Exception
+    {
+        public AndroidRuntimeException(string message) : base(message)
+        {
+        }
+    }
+
     public sealed class DisplayMetrics
     {
         public int WidthPixels => 1080;

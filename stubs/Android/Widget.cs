@@ -55,6 +55,13 @@ namespace Android.Views
         internal View Find(int id) => All().FirstOrDefault(v => v.Id == id);
     }
 
+    public sealed class WindowManagerBadTokenException : Exception
+    {
+        public WindowManagerBadTokenException(string message) : base(message)
+        {
+        }
+    }
+
     public class ViewGroup : View
     {
         private readonly List<View> children = new List<View>();
