@@ -133,8 +133,40 @@ namespace Tests
             var kept = Phone.Session("allow", (Action)(async () => result = await Device.Instance.Dialogs.DisplayOutsideClickNotCancelableDialogWithEntry("Code", null, null, "Cancel", "OK")), "dialog outside", "dialog OK");
             Assert.True(result.Confirmed);
             Assert.DoesNotContain("[dialog] cancelled: Code", kept);
-            var cancelled = Phone.Session("allow", (Action)(async () => await Device.Instance.Dialogs.DisplayDialogWithEntry("Code", null, null, "Cancel", "OK")), "dialog outside");
+            var cancelled = Phone.Session("allow", (Action)(async () => result = await Device.Instance.Dialogs.DisplayDialogWithEntry("Code", null, null, "Cancel", "OK")), "dialog outside");
             Assert.Contains("[dialog] cancelled: Code", cancelled);
+            Assert.False(result.Confirmed);
+        }
+
+        [Fact]
+        public void SingletonDialogCancelsTheShownOne()
+        {
+            var results = new List<DialogResult>();
+            var lines = Phone.Session("allow",
+                (Action)(async () => results.Add(await Device.Instance.Dialogs.ShowDialog("First", "a", "Yes", "No", null, true))),
+                (Action)(async () => results.Add(await Device.Instance.Dialogs.ShowDialog("Second", "b", "Yes", "No", null, true))), "dialog Yes");
+            Assert.Contains("[dialog] cancelled: First", lines);
+            Assert.Equal(new[] { DialogResult.Cancel, DialogResult.Yes }, results);
+        }
+
+        [Fact]
+        public void DialogsOnTheApplicationUseTheCurrentActivityAndAFailedShowCancels()
+        {
+            EntryDialogResult entry = null;
+            string picked = null;
+            DialogResult? answer = null;
+            Activity gone = null;
+            var lines = Phone.Session("allow",
+                (Action)(async () => entry = await new DroidDialogs(Application.Context).DisplayDialogWithEntry("Name", null, null, "Cancel", "OK")), "dialog OK",
+                (Action)(async () => picked = await new DroidDialogs(Application.Context).ShowActionSheet("Pick", "Cancel", new[] { "a", "b" })), "dialog item 0",
+                (Action)(() => new DroidDialogs(Application.Context).ShareText("hi")),
+                (Action)(() => gone = Host.Top), "rotate",
+                (Action)(async () => answer = await new DroidDialogs(gone).ShowDialog("Late", "m", "Yes", "No")));
+            Assert.True(entry.Confirmed);
+            Assert.Equal("a", picked);
+            Assert.Contains("[share] Share with (text/plain): hi", lines);
+            Assert.Equal(DialogResult.Cancel, answer);
+            Assert.DoesNotContain(lines, l => l.StartsWith("[crash]"));
         }
 
         [Theory]

@@ -63,7 +63,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
         {
             get
             {
-                return (ulong)Java.Lang.Runtime.GetRuntime().TotalMemory();
+                return (ulong)(Java.Lang.Runtime.GetRuntime().TotalMemory() - Java.Lang.Runtime.GetRuntime().FreeMemory());
             }
         }
 

@@ -54,6 +54,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             catch (Exception ex)
             {
                 ErrorLog.Instance.StartAddExceptionRecord(false, ex);
+                dialog.Cancel();
             }
         }
 
@@ -103,7 +104,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
         {
             if (isSingleton && (dialog != null) && dialog.IsShowing)
             {
-                dialog.Hide();
+                dialog.Cancel();
             }
 
             EventHandler<Android.Content.DialogClickEventArgs> positiveButtonHandler = new EventHandler<Android.Content.DialogClickEventArgs>((sender, e) => { positiveButton?.Invoke(sender, System.EventArgs.Empty); });
@@ -135,7 +136,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             DialogResult result = default(DialogResult);
             if (isSingleton && (dialog != null) && dialog.IsShowing)
             {
-                dialog.Hide();
+                dialog.Cancel();
             }
 
             TaskCompletionSource<DialogResult> taskComplete = new TaskCompletionSource<DialogResult>();
@@ -218,7 +219,8 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             EventHandler<Android.Content.DialogClickEventArgs> okHandler = new EventHandler<Android.Content.DialogClickEventArgs>((sender, e) => { taskComplete.SetResult(new EntryDialogResult() { InputText = input.Text, Confirmed = true }); });
 
             EntryDialogResult result = null;
-            var builder = CreateBuilder(this.context);
+            Android.Content.Context cont = (this.context as ActivityTrackerApplication)?.CurrentActivity ?? this.context;
+            var builder = CreateBuilder(cont);
             if (builder != null)
             {
                 builder.SetTitle(title);
@@ -228,6 +230,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
 
                 var dialog = builder.Create();
                 dialog.SetCanceledOnTouchOutside(outsideCancel);
+                dialog.CancelEvent += (sender, e) => { taskComplete.SetResult(new EntryDialogResult() { InputText = string.Empty, Confirmed = false }); };
 
                 this.ShowDialog(dialog, buttonTextColor);
 
@@ -279,7 +282,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
         {
             var tcs = new TaskCompletionSource<T>();
 
-            Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder(this.context);
+            Android.App.AlertDialog.Builder builder = new Android.App.AlertDialog.Builder((this.context as ActivityTrackerApplication)?.CurrentActivity ?? this.context);
             builder.SetTitle(title);
 
             builder.SetNegativeButton(cancel, (sender, args) => {
@@ -313,7 +316,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             Android.Content.Intent sendIntent = new Android.Content.Intent(Android.Content.Intent.ActionSend);
             sendIntent.SetType ("text/plain");
             sendIntent.PutExtra (Android.Content.Intent.ExtraText, textToShare);
-            this.context.StartActivity(Android.Content.Intent.CreateChooser (sendIntent, "Share with"));
+            ((this.context as ActivityTrackerApplication)?.CurrentActivity ?? this.context).StartActivity(Android.Content.Intent.CreateChooser (sendIntent, "Share with"));
         }
 	}
 }
