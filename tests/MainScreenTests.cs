@@ -87,11 +87,11 @@ namespace Tests
         [Fact]
         public void DownloadIsRequestedWithNameTypeAndCookies()
         {
-            var lines = Phone.Run("allow\ncookie http://localhost:5080 sid=42\ndownload http://localhost:5080/files/r application/pdf attachment; filename=\"report.pdf\"");
+            var lines = Phone.Run("allow\ncookie http://localhost:5080 sid=42\ndownload blob:http://localhost:5080/b application/pdf attachment\ndownload http://localhost:5080/files/r application/pdf attachment; filename=\"report.pdf\"");
             Phone.InOrder(lines,
                 "[download] http://localhost:5080/files/r -> Download/report.pdf (application/pdf) notify VisibleNotifyCompleted, cookie: sid=42",
                 "[toast] Downloading file (Long)");
-            Assert.DoesNotContain(lines, l => l.Contains("WRITE_EXTERNAL_STORAGE"));
+            Assert.DoesNotContain(lines, l => l.Contains("WRITE_EXTERNAL_STORAGE") || l.StartsWith("[crash]"));
         }
 
         [Theory]

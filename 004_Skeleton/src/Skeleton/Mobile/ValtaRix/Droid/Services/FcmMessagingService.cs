@@ -195,7 +195,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
                 if (!string.IsNullOrEmpty(refreshedToken))
                 {
                     await ErrorLog.Instance.AddRecord(ErrorTypes.Info, "FCM Refreshed Token received", "FcmInstanceIdService.OnTokenRefresh", "Token acquired");
-                    this.RegisterDevice(refreshedToken);
+                    await this.RegisterDevice(refreshedToken);
                 }
                 else
                 {
@@ -213,7 +213,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
         /// <summary>
         /// Zaregistruje token na server
         /// </summary>
-        protected async void RegisterDevice(string token)
+        protected async Task RegisterDevice(string token)
         {
             await global::Skeleton.Mobile.Framework.Error.Log.ErrorLog.Instance.AddRecord(global::Skeleton.Mobile.Framework.Error.Log.ErrorTypes.Info, "FCM Registration Token received", "PushRegistrationService.OnHandleIntent", "Registration Completed");
 
