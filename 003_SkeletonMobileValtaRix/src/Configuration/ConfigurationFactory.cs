@@ -15,7 +15,7 @@ namespace Skeleton.Mobile.ValtaRix.Configuration
 				Name = "Localhost",
 				RedirectUrlScheme = "com.valtarix.universal",
 				LoginPageUrl = "https://portal.example/qa-demo",
-				RestApiUrl = " https://portal.example/qa-demo",
+				RestApiUrl = "https://portal.example/qa-demo",
 				BrowserBackgroundColor = "#ffffff",
 				BrowserTextColor = "#000000"
 		},

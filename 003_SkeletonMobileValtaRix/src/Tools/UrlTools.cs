@@ -83,6 +83,7 @@ namespace Skeleton.Mobile.ValtaRix.Tools
 				LaunchMode = BrowserLaunchMode.SystemPreferred
 			};
 			System.Threading.Tasks.Task task = Browser.OpenAsync(modifiedUrl, options);
+			task.ContinueWith(t => ErrorLog.Instance.StartAddExceptionRecord(false, t.Exception.InnerException), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
 		}
 	}
 }
