@@ -229,9 +229,7 @@ namespace Android.App
         public class Builder
         {
             private readonly AlertDialog dialog = new AlertDialog();
-            private readonly Context context;
-
-            public Builder(Context context) => this.context = dialog.Context = context;
+            public Builder(Context context) => dialog.Context = context;
 
             public Builder SetTitle(string title)
             {
@@ -268,7 +266,7 @@ namespace Android.App
             {
                 if (!string.IsNullOrEmpty(text))
                 {
-                    dialog.Buttons[which] = (new Button(context) { Text = text }, handler);
+                    dialog.Buttons[which] = (new Button(dialog.Context) { Text = text }, handler);
                 }
                 return this;
             }
