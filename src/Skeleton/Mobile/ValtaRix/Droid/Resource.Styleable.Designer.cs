@@ -7,6 +7,20 @@ namespace Skeleton.Mobile.ValtaRix.Droid {
 
 		public partial class Styleable
 		{
+			public static int[] ActionBar, ActionBarLayout, ActionMenuItemView, ActionMenuView, ActionMode, ActivityChooserView, AlertDialog,
+				AnimatedStateListDrawableCompat, AnimatedStateListDrawableItem, AnimatedStateListDrawableTransition, AppBarLayout, AppBarLayoutStates,
+				AppBarLayout_Layout, AppCompatImageView, AppCompatSeekBar, AppCompatTextHelper, AppCompatTextView, AppCompatTheme, BackgroundStyle,
+				BottomAppBar, BottomNavigationView, BottomSheetBehavior_Layout, ButtonBarLayout, Capability, CardView, CheckBoxPreference, Chip, ChipGroup,
+				CollapsingToolbarLayout, CollapsingToolbarLayout_Layout, ColorStateListItem, CompoundButton, CoordinatorLayout, CoordinatorLayout_Layout,
+				DesignTheme, DialogPreference, DrawerArrowToggle, DrawerLayout, FloatingActionButton, FloatingActionButton_Behavior_Layout, FlowLayout,
+				FontFamily, FontFamilyFont, ForegroundLinearLayout, Fragment, FragmentContainerView, GradientColor, GradientColorItem, LinearLayoutCompat,
+				LinearLayoutCompat_Layout, ListPopupWindow, ListPreference, LoadingImageView, MaterialButton, MaterialCardView, MaterialComponentsTheme,
+				MenuGroup, MenuItem, MenuView, MultiSelectListPreference, NavigationView, PopupWindow, PopupWindowBackgroundState, Preference,
+				PreferenceFragment, PreferenceFragmentCompat, PreferenceGroup, PreferenceImageView, PreferenceTheme, RecycleListView, RecyclerView,
+				ScrimInsetsFrameLayout, ScrollingViewBehavior_Layout, SearchView, SeekBarPreference, SignInButton, Snackbar, SnackbarLayout, Spinner,
+				StateListDrawable, StateListDrawableItem, SwitchCompat, SwitchPreference, SwitchPreferenceCompat, TabItem, TabLayout, TextAppearance,
+				TextInputLayout, ThemeEnforcement, Toolbar, View, ViewBackgroundHelper, ViewStubCompat;
+
 			static Styleable()
 			{
 				ActionBar = new int[]{2130903093, 2130903094, 2130903095, 2130903194, 2130903195, 2130903196, 2130903197, 2130903198, 2130903199, 2130903213, 2130903226, 2130903227, 2130903249, 2130903296, 2130903301, 2130903306, 2130903307, 2130903309, 2130903322, 2130903334, 2130903375, 2130903390, 2130903412, 2130903431, 2130903432, 2130903489, 2130903492, 2130903569, 2130903579};
