@@ -74,16 +74,14 @@ namespace Skeleton.Mobile.ValtaRix.Tools
 		/// </summary>
 		public static void OpenInternalBrowser(string url)
 		{
-			string modifiedUrl = url;
 			BrowserLaunchOptions options = new BrowserLaunchOptions()
 			{
-				PreferredControlColor = Color.FromArgb(Int32.Parse((ApplicationManager.GetCurrentApplication.BrowserTextColor).Replace("#", "ff"), NumberStyles.AllowHexSpecifier)),
-				PreferredToolbarColor = Color.FromArgb(Int32.Parse((ApplicationManager.GetCurrentApplication.BrowserBackgroundColor).Replace("#", "ff"), NumberStyles.AllowHexSpecifier)),
+				PreferredControlColor = Color.FromArgb(Int32.Parse(ApplicationManager.GetCurrentApplication.BrowserTextColor.Replace("#", "ff"), NumberStyles.AllowHexSpecifier)),
+				PreferredToolbarColor = Color.FromArgb(Int32.Parse(ApplicationManager.GetCurrentApplication.BrowserBackgroundColor.Replace("#", "ff"), NumberStyles.AllowHexSpecifier)),
 				TitleMode = BrowserTitleMode.Hide,
 				LaunchMode = BrowserLaunchMode.SystemPreferred
 			};
-			System.Threading.Tasks.Task task = Browser.OpenAsync(modifiedUrl, options);
-			task.ContinueWith(t => ErrorLog.Instance.StartAddExceptionRecord(false, t.Exception.InnerException), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
+			Browser.OpenAsync(url, options).ContinueWith(t => ErrorLog.Instance.StartAddExceptionRecord(false, t.Exception.InnerException), System.Threading.Tasks.TaskContinuationOptions.OnlyOnFaulted);
 		}
 	}
 }

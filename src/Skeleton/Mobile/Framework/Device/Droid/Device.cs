@@ -64,7 +64,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid
         [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public override int DpToPx(int dp)
         {
-            return (int)((float)dp * (float)this.ScreenDensity / 160f);
+            return (int)((float)dp * this.ScreenDensity / 160f);
         }
 
         [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]

@@ -93,13 +93,10 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Managers
                 {
                     return true;
                 }
-                var shouldShow = (context as Activity).ShouldShowRequestPermissionRationale(Manifest.Permission.WriteExternalStorage);
                 WriteExternalStorageRuntimePermissionResult = new TaskCompletionSource<bool>();
                 (context as Activity).RequestPermissions(new string[] { Manifest.Permission.WriteExternalStorage }, (int)PermissionRequestCode.WriteExternalStorage);
-                // Completes when OnRequestPermissionsResult delivers the answer for code 1003.
-                var resultCamera = await WriteExternalStorageRuntimePermissionResult.Task;
-                var shouldShow2 = (context as Activity).ShouldShowRequestPermissionRationale(Manifest.Permission.WriteExternalStorage);
-                return resultCamera;
+                // Completes when OnRequestPermissionsResult delivers the answer for this request code.
+                return await WriteExternalStorageRuntimePermissionResult.Task;
             }
             return true;
         }

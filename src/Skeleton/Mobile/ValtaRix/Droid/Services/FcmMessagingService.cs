@@ -189,13 +189,11 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
 
             try
             {
-                string refreshedToken = newToken;
-
                 // Null or empty tokens are logged as errors and never sent to the server.
-                if (!string.IsNullOrEmpty(refreshedToken))
+                if (!string.IsNullOrEmpty(newToken))
                 {
                     await ErrorLog.Instance.AddRecord(ErrorTypes.Info, "FCM Refreshed Token received", "FcmInstanceIdService.OnTokenRefresh", "Token acquired");
-                    await this.RegisterDevice(refreshedToken);
+                    await this.RegisterDevice(newToken);
                 }
                 else
                 {

@@ -40,15 +40,15 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
                 dialog.Show();
                 if (buttonTextColor.HasValue)
                 {
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Positive))?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Negative))?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Neutral))?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Positive)?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Negative)?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Neutral)?.SetTextColor(new Android.Graphics.Color(buttonTextColor.Value.R, buttonTextColor.Value.G, buttonTextColor.Value.B, buttonTextColor.Value.A));
                 }
                 else if (this.globalButtonTextColor.HasValue)
                 {
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Positive))?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Negative))?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
-                    ((Android.Widget.TextView)dialog.GetButton((int)Android.Content.DialogButtonType.Neutral))?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Positive)?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Negative)?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
+                    dialog.GetButton((int)Android.Content.DialogButtonType.Neutral)?.SetTextColor(new Android.Graphics.Color(this.globalButtonTextColor.Value.R, this.globalButtonTextColor.Value.G, this.globalButtonTextColor.Value.B, this.globalButtonTextColor.Value.A));
                 }
             }
             catch (Exception ex)

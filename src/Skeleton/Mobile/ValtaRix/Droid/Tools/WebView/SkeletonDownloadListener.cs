@@ -48,7 +48,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Tools.WebView
                     var dm = (DownloadManager)context.GetSystemService(Context.DownloadService);
                     dm.Enqueue(request);
 
-                    Toast.MakeText(context, ("downloading_file").LocalizeResx(), ToastLength.Long).Show();
+                    Toast.MakeText(context, "downloading_file".LocalizeResx(), ToastLength.Long).Show();
                 }
                 catch (Exception ex)
                 {
