@@ -61,19 +61,19 @@ namespace Skeleton.Mobile.Framework.Device.Droid
             return new Files.InternalFileManager(this.context, filePath);
         }
 
-        [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
+        [Obsolete("Přesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public override int DpToPx(int dp)
         {
             return (int)((float)dp * this.ScreenDensity / 160f);
         }
 
-        [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
+        [Obsolete("Přesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public override int PxToDp(int px)
         {
             return (int)(px / (this.ScreenDensity / 160f));
         }
 
-        [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
+        [Obsolete("Přesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public override int DisplayWidth
         {
             get
@@ -81,7 +81,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid
                 return this.context.Resources.DisplayMetrics.WidthPixels;
             }
         }
-        [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
+        [Obsolete("Přesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public override int DisplayHeight
         {
             get
@@ -90,7 +90,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid
             }
         }
 
-        [Obsolete("Pøesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
+        [Obsolete("Přesunuto do Skeleton.Mobile.Framework.Device.Tools.DisplayMeasures")]
         public int ScreenDensity
         {
             get
