@@ -20,7 +20,7 @@ using DroidDialogs = Skeleton.Mobile.Framework.Device.Droid.Tools.Dialogs;
 
 namespace Tests
 {
-    /// <summary>Jobs 20 to 24: the framework's public calls, run on the stand-in as the app's screens would run them.</summary>
+    /// <summary>The framework's public calls, run on the stand-in as the app's screens would run them.</summary>
     public class FrameworkTests
     {
         private const string SendError = "[dialog] Error | An error occurred. Do you want to send a report? \\n ";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 4 to 9: the portal's JavaScript API, called through the bridge as the page calls it.</summary>
+    /// <summary>The portal's JavaScript API, called through the bridge as the page calls it.</summary>
     public class JsApiTests
     {
         [Fact]

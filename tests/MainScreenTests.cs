@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 2, 3 and 14 to 18: the main screen's web view, connectivity, back, recreation, file input and downloads.</summary>
+    /// <summary>The main screen's web view, connectivity, back, recreation, file input and downloads.</summary>
     public class MainScreenTests
     {
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 10 to 13 and 19: push tokens, push messages, notifications and deep links.</summary>
+    /// <summary>Push tokens, push messages, notifications and deep links.</summary>
     public class PushTests
     {
         private const string DeepLink = "open com.valtarix.universal://callback?url=http%3A%2F%2Flocalhost%3A5080%2Fdoc%3Fid%3D5";
