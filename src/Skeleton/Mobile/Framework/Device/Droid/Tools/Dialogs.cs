@@ -12,7 +12,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
         private const int PADDING_DP = 24;
         private static Android.App.AlertDialog dialog;
         private Android.Content.Context context;
-        private System.Nullable<System.Drawing.Color> globalButtonTextColor;
+        private System.Drawing.Color? globalButtonTextColor;
         private Android.Widget.Toast displayedToast;
 
         public Dialogs(Android.Content.Context context)
@@ -33,7 +33,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             }
         }
 
-        private void ShowDialog(Android.App.AlertDialog dialog, System.Nullable<System.Drawing.Color> buttonTextColor)
+        private void ShowDialog(Android.App.AlertDialog dialog, System.Drawing.Color? buttonTextColor)
         {
             try
             {
@@ -58,7 +58,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             }
         }
 
-        public Android.App.AlertDialog DisplayOneButtonDialog(Android.Content.Context context, string title, string message, System.Nullable<System.Drawing.Color> buttonTextColor = null)
+        public Android.App.AlertDialog DisplayOneButtonDialog(Android.Content.Context context, string title, string message, System.Drawing.Color? buttonTextColor = null)
         {
             Android.App.AlertDialog dialog = null;
             Android.App.AlertDialog.Builder alert = CreateBuilder(context);
@@ -78,7 +78,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             return dialog;
         }
 
-        public Android.App.AlertDialog DisplayOneButtonDialog(Android.Content.Context context, string title, string message, EventHandler<Android.Content.DialogClickEventArgs> okButtonClick, System.Nullable<System.Drawing.Color> buttonTextColor = null)
+        public Android.App.AlertDialog DisplayOneButtonDialog(Android.Content.Context context, string title, string message, EventHandler<Android.Content.DialogClickEventArgs> okButtonClick, System.Drawing.Color? buttonTextColor = null)
         {
             Android.App.AlertDialog dialog = null;
             Android.App.AlertDialog.Builder alert = CreateBuilder(context);
@@ -100,7 +100,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             this.context = context;
         }
 
-        public void ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, EventHandler positiveButton, EventHandler negativeButton, System.Nullable<System.Drawing.Color> buttonTextColor = null,  bool isSingleton = false)
+        public void ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, EventHandler positiveButton, EventHandler negativeButton, System.Drawing.Color? buttonTextColor = null,  bool isSingleton = false)
         {
             if (isSingleton && (dialog != null) && dialog.IsShowing)
             {
@@ -131,7 +131,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             }
         }
 
-        public async Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false)
+        public async Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, System.Drawing.Color? buttonTextColor = null, bool isSingleton = false)
         {
             DialogResult result = default(DialogResult);
             if (isSingleton && (dialog != null) && dialog.IsShowing)
@@ -164,7 +164,7 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             return result;
         }
 
-        public void ShowDialog(string title, string message, System.Nullable<System.Drawing.Color> buttonTextColor = null,  bool isSingleton = false)
+        public void ShowDialog(string title, string message, System.Drawing.Color? buttonTextColor = null,  bool isSingleton = false)
         {
             this.ShowDialog(title, message, "OK", string.Empty, (sender, e) => {
                 //nothing
@@ -180,17 +180,17 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             });
         }
 
-        public void ShowErrorDialog(EventHandler okButton, string title, string message, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false)
+        public void ShowErrorDialog(EventHandler okButton, string title, string message, System.Drawing.Color? buttonTextColor = null, bool isSingleton = false)
         {
             this.ShowDialog(title, message, "OK", string.Empty, okButton, null, buttonTextColor, isSingleton);
         }
 
-        public void ShowDialog(string title, string message, EventHandler okButtonClick, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false)
+        public void ShowDialog(string title, string message, EventHandler okButtonClick, System.Drawing.Color? buttonTextColor = null, bool isSingleton = false)
         {
             this.ShowDialog(title, message, "OK", string.Empty, okButtonClick, null, buttonTextColor, isSingleton);
         }
 
-        public async Task<EntryDialogResult> DisplayDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, bool outsideCancel = true, KeyboardType keyboard = KeyboardType.Default, System.Nullable<System.Drawing.Color> buttonTextColor = null)
+        public async Task<EntryDialogResult> DisplayDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, bool outsideCancel = true, KeyboardType keyboard = KeyboardType.Default, System.Drawing.Color? buttonTextColor = null)
         {
             float scale = this.context.Resources.DisplayMetrics.Density;
             int padding = (int)(PADDING_DP * scale);
@@ -240,12 +240,12 @@ namespace Skeleton.Mobile.Framework.Device.Droid.Tools
             return result;
         }
 
-        public async Task<EntryDialogResult> DisplayOutsideClickNotCancelableDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, System.Nullable<System.Drawing.Color> buttonTextColor = null)
+        public async Task<EntryDialogResult> DisplayOutsideClickNotCancelableDialogWithEntry(string title, string iOSPlaceholder, string message, string cancel, string ok, string defaultText = null, System.Drawing.Color? buttonTextColor = null)
         {
             return await this.DisplayDialogWithEntry(title, iOSPlaceholder, message, cancel, ok, defaultText, false, KeyboardType.Default, buttonTextColor);
         }
 
-        public async Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, string cancelButtonText, System.Nullable<System.Drawing.Color> buttonTextColor = null, bool isSingleton = false)
+        public async Task<DialogResult> ShowDialog(string title, string message, string positiveButtonText, string negativeButtonText, string cancelButtonText, System.Drawing.Color? buttonTextColor = null, bool isSingleton = false)
         {
             return await this.ShowDialog(title, message, positiveButtonText, negativeButtonText, buttonTextColor, isSingleton);
         }
