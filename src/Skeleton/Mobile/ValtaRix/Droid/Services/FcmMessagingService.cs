@@ -25,7 +25,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
         #region Definition child-parent members
 
         // Activity opened by a notification that has no URL.
-        private Type MainActivityType
+        private Type LauncherActivityType
         {
             get
             {
@@ -160,7 +160,7 @@ namespace Skeleton.Mobile.ValtaRix.Droid.Services
 
         private Intent CreateAppIntent(PPNotificationData notification)
         {
-            Intent intent = new Intent(this, MainActivityType);
+            Intent intent = new Intent(this, LauncherActivityType);
             // ClearTop closes the activities above an existing AppChooserActivity rather than
             // stacking another copy on top.
             intent.AddFlags(ActivityFlags.ClearTop);
